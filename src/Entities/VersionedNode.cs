@@ -1,0 +1,16 @@
+using Newtonsoft.Json;
+
+namespace Autodesk.WipDm.Client.Entities
+{
+    /// <summary>
+    /// Adds a version number to a titled node; null when the payload has none.
+    /// </summary>
+    public class VersionedNode : TitledNode
+    {
+        /// <summary>
+        /// Version number of the file      
+        /// </summary>
+        [JsonProperty("versionNumber", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]
+        public int? VersionNumber { get; set; }
+    }
+}

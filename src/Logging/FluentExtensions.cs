@@ -1,0 +1,67 @@
+using System.Linq;
+using Autodesk.Extensions;
+using Autodesk.Extensions.Logging;
+using Autodesk.Http.Fluent;
+using Autodesk.WipDm.Client.Entities;
+using Microsoft.Extensions.Logging;
+
+namespace Autodesk.WipDm.Client.Logging
+{
+    public static class FluentExtensions
+    {
+        public static ISelectMethod BuildRequest(this IExtendableFluentRestClient client, LogId logId)
+        {
+            Check.IsNotNull(client, nameof(client));
+            return client.BuildRequest(logId.ToString());
+        }
+
+        public static ISelectMethod BuildRequest(this IExtendableFluentRestClient client, CallerLocation callerLocation, Microsoft.Extensions.Logging.ILogger logger, LogId logId, string logMessageTemplate, params object[] logArgs)
+        {
+            Check.IsNotNull(client, nameof(client));
+            Check.IsNotNull(callerLocation, nameof(callerLocation));
+            // The debug entry is written before the request is built, within a scope set from the
+            // caller's location.
+            logger.WithScope(callerLocation)
+                .LogDebug(logId, logMessageTemplate, logArgs);
+
+            return client.BuildRequest(logId);
+        }
+
+        /// <summary>
+        /// Adds the impersonation, request id and property headers from the base request; each
+        /// group is added only when present.
+        /// </summary>
+        public static IInvoke WithDefaultWipDmOptions(this IInvoke invoke, WipRequest baseRequest)
+        {
+            Check.IsNotNull(baseRequest, nameof(baseRequest));
+
+            var newInvoke = invoke;
+
+            // 2.2 Impersonation.
+            if (baseRequest.Impersonation != null)
+            {
+                // The user name is sent Base64-encoded UTF-8, so names with non-ASCII characters
+                // survive as header values; a null name gives a null header.
+                newInvoke = newInvoke
+                    .WithHeader(Constants.UserIdHeader, baseRequest.Impersonation.UserId)
+                    .WithHeader(Constants.ServiceIdHeader, baseRequest.Impersonation.ServiceId)
+                    .WithHeader(Constants.UserNameHeader, (baseRequest.Impersonation.UserName != null) ? System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(baseRequest.Impersonation.UserName)) : (string)null)
+                    .WithHeader(Constants.ImpersonatePrivilegesHeader, baseRequest.Impersonation.UseUserPrivileges);
+            }
+
+            // 2.6 Request ID.
+            if (baseRequest.RequestId != null)
+            {
+                newInvoke = newInvoke.WithHeader(Constants.RequestIdHeader, baseRequest.RequestId);
+            }
+
+            // 2.5 Properties.
+            if (baseRequest.Properties.Any())
+            {
+                newInvoke = newInvoke.WithProperties(baseRequest.Properties);
+            }
+
+            return newInvoke;
+        }
+    }
+}
