@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
-using Autodesk.WipDm.Client.API;
 
 namespace Autodesk.WipDm.Client.Entities
 {

@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using Autodesk.WipDm.Client.API;
 
 namespace Autodesk.WipDm.Client.Entities
 {

@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
-using Autodesk.WipDm.Client.API;
 using System;
 
 namespace Autodesk.WipDm.Client.Entities

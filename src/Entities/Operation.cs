@@ -1,5 +1,4 @@
 using Autodesk.Extensions.Json.Converters;
-using Autodesk.WipDm.Client.Enums;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 

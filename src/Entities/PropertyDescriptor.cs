@@ -1,6 +1,5 @@
 using Autodesk.Extensions.Comparison;
 using Autodesk.Extensions.Json.Converters;
-using Autodesk.WipDm.Client.Enums;
 using System;
 using Newtonsoft.Json;
 

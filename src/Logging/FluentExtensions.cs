@@ -15,14 +15,11 @@ namespace Autodesk.WipDm.Client.Logging
             return client.BuildRequest(logId.ToString());
         }
 
-        public static ISelectMethod BuildRequest(this IExtendableFluentRestClient client, CallerLocation callerLocation, Microsoft.Extensions.Logging.ILogger logger, LogId logId, string logMessageTemplate, params object[] logArgs)
+        public static ISelectMethod BuildRequest(this IExtendableFluentRestClient client, Microsoft.Extensions.Logging.ILogger logger, LogId logId, string logMessageTemplate, params object[] logArgs)
         {
             Check.IsNotNull(client, nameof(client));
-            Check.IsNotNull(callerLocation, nameof(callerLocation));
-            // The debug entry is written before the request is built, within a scope set from the
-            // caller's location.
-            logger.WithScope(callerLocation)
-                .LogDebug(logId, logMessageTemplate, logArgs);
+            // The debug entry is written before the request is built.
+            logger.LogDebug(logId, logMessageTemplate, logArgs);
 
             return client.BuildRequest(logId);
         }
