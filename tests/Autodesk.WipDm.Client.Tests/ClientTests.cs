@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
 using Autodesk.Extensions.Mocking;
 using Autodesk.Http.OAuth;
+using Autodesk.WipDm.Client.Entities;
 using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 
@@ -46,6 +48,21 @@ namespace Autodesk.WipDm.Client.Tests
 
             Assert.Equal(new[] { "Bearer token-1", "Bearer token-2" },
                 _service.Requests.Where(r => r.Path == "/system" && r.Authorization.Length > 0).Select(r => r.Authorization));
+        }
+
+        [Fact]
+        public async Task Calls_refuse_a_missing_request_or_member_before_anything_is_sent()
+        {
+            var client = _service.Provider().GetRequiredService<IWipDmClient>();
+            var sent = _service.Requests.Count;
+
+            await Assert.ThrowsAsync<ArgumentNullException>(() => client.GetFolder(null));
+            Assert.Equal("Urn", (await Assert.ThrowsAsync<ArgumentNullException>(() => client.GetLineage(new GetLineageRequest()))).ParamName);
+            Assert.Equal("Count", (await Assert.ThrowsAsync<ArgumentOutOfRangeException>(() =>
+                client.DeleteFolders(new DeleteFoldersRequest { FolderUrns = new HashSet<string>() }))).ParamName);
+            await Assert.ThrowsAsync<ArgumentException>(() => client.GetFolderContentsPage(new GetNextPageRequest { PageUrl = " " }));
+
+            Assert.Equal(sent, _service.Requests.Count);
         }
 
         [Fact]

@@ -9,18 +9,10 @@ using Xunit;
 
 namespace Autodesk.WipDm.Client.Tests
 {
-    public class FolderTests : IClassFixture<StandIn>
+    public class FolderTests : ServiceTests<StandIn>, IClassFixture<StandIn>
     {
-        private readonly StandIn _service;
-        private readonly IWipDmClient _client;
-        private readonly IWipDmPagingClient _paging;
-
-        public FolderTests(StandIn service)
+        public FolderTests(StandIn service) : base(service)
         {
-            _service = service;
-            var provider = service.Provider();
-            _client = provider.GetRequiredService<IWipDmClient>();
-            _paging = provider.GetRequiredService<IWipDmPagingClient>();
         }
 
         private static QueryFolderContentsFilterCriteria NameIs(string value, QueryFolderContentsOperator op) => new QueryFolderContentsFilterCriteria
@@ -31,41 +23,41 @@ namespace Autodesk.WipDm.Client.Tests
         [Fact]
         public async Task Folders_are_created_read_updated_found_by_path_and_deleted()
         {
-            var top = await StandIn.Folder(_client, StandIn.Unique("Projects"));
-            var child = await StandIn.Folder(_client, "Bridge", top.Urn);
+            var top = await StandIn.Folder(Client, StandIn.Unique("Projects"));
+            var child = await StandIn.Folder(Client, "Bridge", top.Urn);
 
-            var path = (await _client.GetOrCreateFolderPath(new GetOrCreateFolderPathRequest { StartingFolderUrn = top.Urn, Path = "Bridge/Drawings & Notes" })).Body;
+            var path = (await Client.GetOrCreateFolderPath(new GetOrCreateFolderPathRequest { StartingFolderUrn = top.Urn, Path = "Bridge/Drawings & Notes" })).Body;
             Assert.Equal(new[] { child.Urn }, path.ExistingFolders.Select(f => f.EntityUrn));
             Assert.Equal(path.Folder.Urn, path.CreatedFolders.Single().EntityUrn);
             Assert.Equal(top.Path + "/Bridge/Drawings & Notes", path.Folder.Path);
 
-            var renamed = (await _client.UpdateFolders(new UpdateFoldersRequest { Folders = new List<Folder> { new Folder { Urn = child.Urn, Name = "Tunnel" } } })).Body.Single();
+            var renamed = (await Client.UpdateFolders(new UpdateFoldersRequest { Folders = new List<Folder> { new Folder { Urn = child.Urn, Name = "Tunnel" } } })).Body.Single();
             Assert.Equal(top.Path + "/Tunnel", renamed.Path);
-            Assert.Equal(top.Path + "/Tunnel/Drawings & Notes", (await _client.GetFolder(new GetFolderRequest { Urn = path.Folder.Urn })).Body.Path);
-            Assert.Equal(new[] { top.Urn, child.Urn }, (await _client.GetFolderParents(new GetFolderParentsRequest { Urn = path.Folder.Urn })).Body.Select(f => f.Urn));
+            Assert.Equal(top.Path + "/Tunnel/Drawings & Notes", (await Client.GetFolder(new GetFolderRequest { Urn = path.Folder.Urn })).Body.Path);
+            Assert.Equal(new[] { top.Urn, child.Urn }, (await Client.GetFolderParents(new GetFolderParentsRequest { Urn = path.Folder.Urn })).Body.Select(f => f.Urn));
 
-            await _client.DeleteFolders(new DeleteFoldersRequest { FolderUrns = new HashSet<string> { child.Urn } });
-            await Assert.ThrowsAsync<StorageNodeDoesNotExistException>(() => _client.GetFolder(new GetFolderRequest { Urn = path.Folder.Urn }));
+            await Client.DeleteFolders(new DeleteFoldersRequest { FolderUrns = new HashSet<string> { child.Urn } });
+            await Assert.ThrowsAsync<StorageNodeDoesNotExistException>(() => Client.GetFolder(new GetFolderRequest { Urn = path.Folder.Urn }));
         }
 
         [Fact]
-        public async Task The_paging_client_gathers_contents_by_next_url_and_by_offset()
+        public async Task ThePagingClient_gathers_contents_by_next_url_and_by_offset()
         {
-            var top = await StandIn.Folder(_client, StandIn.Unique("Contents"));
-            foreach (var name in new[] { "b", "d", "a", "e" }) await StandIn.Folder(_client, name, top.Urn);
-            await _client.CreateFolders(new CreateFoldersRequest { Folders = new List<Folder> { new Folder { Name = "hidden", ParentFolderUrn = top.Urn, Hidden = true } } });
+            var top = await StandIn.Folder(Client, StandIn.Unique("Contents"));
+            foreach (var name in new[] { "b", "d", "a", "e" }) await StandIn.Folder(Client, name, top.Urn);
+            await Client.CreateFolders(new CreateFoldersRequest { Folders = new List<Folder> { new Folder { Name = "hidden", ParentFolderUrn = top.Urn, Hidden = true } } });
 
-            var first = (await _client.GetFolderContents(new GetFolderContentsRequest { Urn = top.Urn, Limit = 2 })).Body;
+            var first = (await Client.GetFolderContents(new GetFolderContentsRequest { Urn = top.Urn, Limit = 2 })).Body;
             Assert.Equal(4, first.TotalCount);
             Assert.NotNull(first.Page.NextUrl);
 
-            var pagesBefore = _service.Requests.Count(r => r.Path.EndsWith("/contents"));
-            var all = await _paging.GetFolderContents(new GetFolderContentsRequest { Urn = top.Urn, Limit = 2 });
+            var pagesBefore = Service.Requests.Count(r => r.Path.EndsWith("/contents"));
+            var all = await Paging.GetFolderContents(new GetFolderContentsRequest { Urn = top.Urn, Limit = 2 });
             Assert.Equal(new[] { "b", "d", "a", "e" }, all.Folders.Select(f => f.Name));
-            Assert.Equal(pagesBefore + 2, _service.Requests.Count(r => r.Path.EndsWith("/contents")));
-            Assert.Equal(5, (await _paging.GetFolderContents(new GetFolderContentsRequest { Urn = top.Urn, IncludeHidden = true, Limit = 3 })).Folders.Count);
+            Assert.Equal(pagesBefore + 2, Service.Requests.Count(r => r.Path.EndsWith("/contents")));
+            Assert.Equal(5, (await Paging.GetFolderContents(new GetFolderContentsRequest { Urn = top.Urn, IncludeHidden = true, Limit = 3 })).Folders.Count);
 
-            var sorted = await _paging.QueryFolderContents(new QueryFolderContentsRequest
+            var sorted = await Paging.QueryFolderContents(new QueryFolderContentsRequest
             {
                 Urn = top.Urn,
                 Limit = 1,
@@ -73,7 +65,7 @@ namespace Autodesk.WipDm.Client.Tests
             });
             Assert.Equal(new[] { "e", "d", "b", "a" }, sorted.Folders.Select(f => f.Name));
 
-            var either = await _paging.QueryFolderContents(new QueryFolderContentsRequest
+            var either = await Paging.QueryFolderContents(new QueryFolderContentsRequest
             {
                 Urn = top.Urn,
                 QueryConjunction = QueryConjunction.Or,
@@ -85,40 +77,40 @@ namespace Autodesk.WipDm.Client.Tests
         [Fact]
         public async Task Moves_and_copies_run_as_jobs_that_can_be_read()
         {
-            var top = await StandIn.Folder(_client, StandIn.Unique("Jobs"));
-            var source = await StandIn.Folder(_client, "Source", top.Urn);
-            await StandIn.Folder(_client, "Inner", source.Urn);
-            var target = await StandIn.Folder(_client, "Target", top.Urn);
+            var top = await StandIn.Folder(Client, StandIn.Unique("Jobs"));
+            var source = await StandIn.Folder(Client, "Source", top.Urn);
+            await StandIn.Folder(Client, "Inner", source.Urn);
+            var target = await StandIn.Folder(Client, "Target", top.Urn);
 
-            var move = (await _client.MoveFolders(new MoveFoldersRequest { TargetUrn = target.Urn, SourceFolderUrns = new[] { source.Urn } })).Body.Single();
+            var move = (await Client.MoveFolders(new MoveFoldersRequest { TargetUrn = target.Urn, SourceFolderUrns = new[] { source.Urn } })).Body.Single();
             Assert.Equal(source.Urn, move.EntityUrn);
-            Assert.Equal(JobType.FolderMove, (await _client.GetJob(new GetJobRequest { JobId = move.JobId })).Body.JobType);
-            Assert.Equal(target.Urn, (await _client.GetFolder(new GetFolderRequest { Urn = source.Urn })).Body.ParentFolderUrn);
+            Assert.Equal(JobType.FolderMove, (await Client.GetJob(new GetJobRequest { JobId = move.JobId })).Body.JobType);
+            Assert.Equal(target.Urn, (await Client.GetFolder(new GetFolderRequest { Urn = source.Urn })).Body.ParentFolderUrn);
 
-            var copy = (await _client.CopyFolder(new CopyFolderRequest { SourceFolderUrn = source.Urn, TargetUrn = top.Urn, NewName = "Copy of Source" })).Body;
+            var copy = (await Client.CopyFolder(new CopyFolderRequest { SourceFolderUrn = source.Urn, TargetUrn = top.Urn, NewName = "Copy of Source" })).Body;
             Assert.Equal(top.Path + "/Copy of Source", copy.CopiedFolder.Path);
-            Assert.Equal(JobType.FolderCopy, (await _client.GetJob(new GetJobRequest { JobId = copy.JobId })).Body.JobType);
-            Assert.Equal("Inner", (await _paging.GetFolderContents(new GetFolderContentsRequest { Urn = copy.CopiedFolder.Urn })).Folders.Single().Name);
+            Assert.Equal(JobType.FolderCopy, (await Client.GetJob(new GetJobRequest { JobId = copy.JobId })).Body.JobType);
+            Assert.Equal("Inner", (await Paging.GetFolderContents(new GetFolderContentsRequest { Urn = copy.CopiedFolder.Urn })).Folders.Single().Name);
         }
 
         [Fact]
         public async Task Entities_are_read_renamed_aggregated_and_given_properties()
         {
-            var top = await StandIn.Folder(_client, StandIn.Unique("Entities"));
-            var child = await StandIn.Folder(_client, "Child", top.Urn);
+            var top = await StandIn.Folder(Client, StandIn.Unique("Entities"));
+            var child = await StandIn.Folder(Client, "Child", top.Urn);
             const string unknown = "urn:adsk.wipstub:fs.folder:co.unknown";
 
-            var entities = (await _client.GetEntities(new GetEntitiesRequest { Urns = new HashSet<string> { child.Urn, unknown, top.Urn } })).Body;
+            var entities = (await Client.GetEntities(new GetEntitiesRequest { Urns = new HashSet<string> { child.Urn, unknown, top.Urn } })).Body;
             Assert.Equal(new[] { child.Urn, top.Urn }, entities.SortedUrns);
             Assert.Equal(2, entities.TotalCount);
 
-            var byPath = (await _client.GetEntitiesByPath(new GetEntitiesByPathRequest { StartingFolderUrn = top.Urn, Paths = new HashSet<string> { "Child", "Nothing" } })).Body;
+            var byPath = (await Client.GetEntitiesByPath(new GetEntitiesByPathRequest { StartingFolderUrn = top.Urn, Paths = new HashSet<string> { "Child", "Nothing" } })).Body;
             Assert.Equal(child.Urn, byPath.Single(x => x.Key == "Child").Value.Folder.Urn);
 
-            var renamed = (await _client.RenameEntity(new RenameEntityRequest { Urn = child.Urn, NewName = "Kid", NewTitle = "The kid" })).Body.Folder;
+            var renamed = (await Client.RenameEntity(new RenameEntityRequest { Urn = child.Urn, NewName = "Kid", NewTitle = "The kid" })).Body.Folder;
             Assert.Equal(("Kid", "The kid", top.Path + "/Kid"), (renamed.Name, renamed.Title, renamed.Path));
 
-            var results = (await _client.AggregateEntities(new AggregateEntitiesRequest
+            var results = (await Client.AggregateEntities(new AggregateEntitiesRequest
             {
                 Entities = new[]
                 {
@@ -128,15 +120,15 @@ namespace Autodesk.WipDm.Client.Tests
             })).Body;
             Assert.Equal(new[] { Status.Completed, Status.Error }, results.Select(r => r.Status));
             Assert.Equal("STORAGE_NODE_DOES_NOT_EXIST", results[1].ApiError.ErrorCode);
-            Assert.Empty((await _paging.GetFolderContents(new GetFolderContentsRequest { Urn = top.Urn })).Folders);
+            Assert.Empty((await Paging.GetFolderContents(new GetFolderContentsRequest { Urn = top.Urn })).Folders);
 
             var kid = new Folder();
             kid.SetProperty("discipline", "civil");
-            await _client.UpdateEntitiesProperties(new UpdateEntitiesPropertiesRequest
+            await Client.UpdateEntitiesProperties(new UpdateEntitiesPropertiesRequest
             {
                 EntitiesForUpdate = new[] { new UpdateEntityProperties { NodeUrn = child.Urn, UpdateProperties = kid.Properties } }
             });
-            var updated = (await _client.UpdateEntitiesProperties(new UpdateEntitiesPropertiesRequest
+            var updated = (await Client.UpdateEntitiesProperties(new UpdateEntitiesPropertiesRequest
             {
                 EntitiesForUpdate = new[]
                 {
@@ -152,19 +144,19 @@ namespace Autodesk.WipDm.Client.Tests
         [Fact]
         public async Task Policies_are_assigned_and_read_back()
         {
-            var folder = await StandIn.Folder(_client, StandIn.Unique("Policies"));
+            var folder = await StandIn.Folder(Client, StandIn.Unique("Policies"));
 
-            var jobs = (await _client.AssignPolicy(new AssignPolicyRequest { PolicyId = "retain/7y", Urns = new[] { folder.Urn } })).Body;
+            var jobs = (await Client.AssignPolicy(new AssignPolicyRequest { PolicyId = "retain/7y", Urns = new[] { folder.Urn } })).Body;
 
             Assert.Equal(folder.Urn, jobs.Single().EntityUrn);
-            Assert.Equal(new[] { "retain/7y" }, (await _client.GetPolicies(new GetPoliciesRequest { Urn = folder.Urn })).Body);
+            Assert.Equal(new[] { "retain/7y" }, (await Client.GetPolicies(new GetPoliciesRequest { Urn = folder.Urn })).Body);
         }
 
         [Fact]
-        public async Task Impersonation_and_the_request_id_reach_the_service()
+        public async Task Impersonation_and_the_request_id_reach_theService()
         {
             var logged = new LogCapture();
-            var client = _service.Provider(services => services.AddLogging(b => b.AddProvider(logged).SetMinimumLevel(LogLevel.Debug))).GetRequiredService<IWipDmClient>();
+            var client = Service.Provider(services => services.AddLogging(b => b.AddProvider(logged).SetMinimumLevel(LogLevel.Debug))).GetRequiredService<IWipDmClient>();
 
             var folder = (await client.CreateFolders(new CreateFoldersRequest
             {
@@ -174,7 +166,7 @@ namespace Autodesk.WipDm.Client.Tests
             })).Body.Single();
 
             Assert.Equal(("u-17", "Zoë Marsh", "u-17", "Zoë Marsh"), (folder.CreateUserId, folder.CreateUserName, folder.LastModifiedUserId, folder.LastModifiedUserName));
-            Assert.Contains(_service.Requests, r => r.Path == "/folders" && r.RequestId == "req-42");
+            Assert.Contains(Service.Requests, r => r.Path == "/folders" && r.RequestId == "req-42");
             Assert.Equal(LoggingIdAttribute.WipDmId + (int)LogId.CreateFolders, logged.Events.Single(e => e.Name == "CreateFolders").Id);
             Assert.Contains(new KeyValuePair<string, object>(RequestIdLogScope.PropertyName, "req-42"), logged.ScopeProperties);
         }
@@ -182,14 +174,14 @@ namespace Autodesk.WipDm.Client.Tests
         [Fact]
         public async Task Service_errors_arrive_as_typed_exceptions_with_the_request_id()
         {
-            var folder = await StandIn.Folder(_client, StandIn.Unique("Errors"));
+            var folder = await StandIn.Folder(Client, StandIn.Unique("Errors"));
 
             var missing = await Assert.ThrowsAsync<StorageNodeDoesNotExistException>(() =>
-                _client.GetFolder(new GetFolderRequest { Urn = "urn:adsk.wipstub:fs.folder:co.missing", RequestId = "req-7" }));
+                Client.GetFolder(new GetFolderRequest { Urn = "urn:adsk.wipstub:fs.folder:co.missing", RequestId = "req-7" }));
             Assert.Equal("req-7", missing.GetWipRequestId().Value);
-            await Assert.ThrowsAsync<NameAlreadyExistsException>(() => StandIn.Folder(_client, folder.Name.ToUpperInvariant()));
-            await Assert.ThrowsAsync<JobDoesNotExistException>(() => _client.GetJob(new GetJobRequest { JobId = "no-such-job" }));
-            await Assert.ThrowsAsync<InvalidUrnException>(() => _client.GetFolder(new GetFolderRequest { Urn = "folder-1" }));
+            await Assert.ThrowsAsync<NameAlreadyExistsException>(() => StandIn.Folder(Client, folder.Name.ToUpperInvariant()));
+            await Assert.ThrowsAsync<JobDoesNotExistException>(() => Client.GetJob(new GetJobRequest { JobId = "no-such-job" }));
+            await Assert.ThrowsAsync<InvalidUrnException>(() => Client.GetFolder(new GetFolderRequest { Urn = "folder-1" }));
         }
     }
 }

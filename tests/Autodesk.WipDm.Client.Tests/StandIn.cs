@@ -70,6 +70,24 @@ namespace Autodesk.WipDm.Client.Tests
         public static string Unique(string name) => name + "-" + Guid.NewGuid().ToString("N").Substring(0, 8);
     }
 
+    /// <summary>Tests against a stand-in, through the client and the paging client resolved as README tells.</summary>
+    public abstract class ServiceTests<TStandIn> where TStandIn : StandIn
+    {
+        protected ServiceTests(TStandIn service)
+        {
+            Service = service;
+            var provider = service.Provider();
+            Client = provider.GetRequiredService<IWipDmClient>();
+            Paging = provider.GetRequiredService<IWipDmPagingClient>();
+        }
+
+        protected TStandIn Service { get; }
+
+        protected IWipDmClient Client { get; }
+
+        protected IWipDmPagingClient Paging { get; }
+    }
+
     /// <summary>The stand-in with a MaxObjectLimit of 2, so that larger batches are refused.</summary>
     public class SmallLimitStandIn : StandIn
     {
