@@ -36,12 +36,12 @@ if (method == null)
     return 2;
 }
 var settings = new JsonSerializerSettings { ContractResolver = new RequestResolver() };
-var arguments = method.GetParameters()
-    .Select(p => p.ParameterType == typeof(CancellationToken) ? CancellationToken.None : JsonConvert.DeserializeObject(args.Length > 2 ? args[2] : "{}", p.ParameterType, settings))
-    .ToArray();
 
 try
 {
+    var arguments = method.GetParameters()
+        .Select(p => p.ParameterType == typeof(CancellationToken) ? CancellationToken.None : JsonConvert.DeserializeObject(args.Length > 2 ? args[2] : "{}", p.ParameterType, settings))
+        .ToArray();
     var task = (Task)method.Invoke(target, arguments);
     await task;
     var result = task.GetType().GetProperty("Result").GetValue(task);
