@@ -639,17 +639,20 @@ namespace Autodesk.WipDm.Client
 
                 var staticFiles = new List<StaticFile>();
                 var versonedFiles = new List<VersionAndLineage>();
+                var errors = new List<PartialError>();
 
                 foreach (var response in responses)
                 {
                     staticFiles.AddRange(response.Body.StaticFiles);
                     versonedFiles.AddRange(response.Body.VersionedFiles);
+                    if (response.Body.Errors != null) errors.AddRange(response.Body.Errors);
                 }
 
                 return new MoveObjectsResponse
                 {
                     StaticFiles = staticFiles,
-                    VersionedFiles = versonedFiles
+                    VersionedFiles = versonedFiles,
+                    Errors = errors
                 };
             }
             catch (Exception)

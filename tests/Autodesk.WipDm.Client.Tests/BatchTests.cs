@@ -77,14 +77,16 @@ namespace Autodesk.WipDm.Client.Tests
             var lineages = new List<VersionAndLineage>();
             for (var i = 0; i < 3; i++) lineages.Add(await FileTests.Version(Client, top.Urn));
             var target = children[0].Urn;
+            const string missing = "urn:adsk.wipstub:fs.file:co.missing";
 
             var moved = await Paging.MoveObjects(new MoveObjectsRequest
             {
-                StaticFiles = statics.Select(urn => new StaticFile { Urn = urn, ParentFolderUrn = target }).ToList(),
+                StaticFiles = statics.Append(missing).Select(urn => new StaticFile { Urn = urn, ParentFolderUrn = target }).ToList(),
                 VersionedFiles = lineages.Select(l => new VersionAndLineage { Lineage = new Lineage { Urn = l.Lineage.Urn, ParentFolderUrn = target }, VersionedFile = l.VersionedFile }).ToList()
             });
             Assert.Equal(statics, moved.StaticFiles.Select(s => s.Urn));
             Assert.Equal(lineages.Select(l => l.Lineage.Urn), moved.VersionedFiles.Select(v => v.Lineage.Urn));
+            Assert.Equal(missing, Assert.Single(moved.Errors).Urn);
 
             var deleted = await Paging.DeleteLineages(new DeleteLineagesRequest { LineageUrns = new HashSet<string>(lineages.Select(l => l.Lineage.Urn)) });
             Assert.Equal((3L, 3), (deleted.TotalCount.Value, deleted.VersionedFiles.Count()));

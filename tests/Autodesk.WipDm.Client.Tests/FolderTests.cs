@@ -41,7 +41,7 @@ namespace Autodesk.WipDm.Client.Tests
         }
 
         [Fact]
-        public async Task ThePagingClient_gathers_contents_by_next_url_and_by_offset()
+        public async Task The_paging_client_gathers_contents_by_next_url_and_by_offset()
         {
             var top = await StandIn.Folder(Client, StandIn.Unique("Contents"));
             foreach (var name in new[] { "b", "d", "a", "e" }) await StandIn.Folder(Client, name, top.Urn);
@@ -153,7 +153,7 @@ namespace Autodesk.WipDm.Client.Tests
         }
 
         [Fact]
-        public async Task Impersonation_and_the_request_id_reach_theService()
+        public async Task Impersonation_and_the_request_id_reach_the_service()
         {
             var logged = new LogCapture();
             var client = Service.Provider(services => services.AddLogging(b => b.AddProvider(logged).SetMinimumLevel(LogLevel.Debug))).GetRequiredService<IWipDmClient>();
