@@ -1,3 +1,4 @@
+using System.Globalization;
 using Autodesk.Extensions;
 using Autodesk.WipDm.Client.Entities;
 
@@ -32,9 +33,9 @@ namespace Autodesk.WipDm.Client
 		{
 			Check.IsNotNull(propertyValue, nameof(propertyValue));
 			Check.IsTrue(propertyValue.DataType == PropertyDataType.Integer, nameof(propertyValue.DataType));
-			// int.Parse uses the current culture and throws on text that is out of range or not a
-			// number.
-			return int.Parse(propertyValue.Value);
+			// The value is written with the invariant culture and read the same way; int.Parse
+			// throws on text that is out of range or not a number.
+			return int.Parse(propertyValue.Value, CultureInfo.InvariantCulture);
 		}
 
 		/// <summary>
@@ -46,9 +47,9 @@ namespace Autodesk.WipDm.Client
 		{
 			Check.IsNotNull(propertyValue, nameof(propertyValue));
 			Check.IsTrue(propertyValue.DataType == PropertyDataType.Decimal, nameof(propertyValue.DataType));
-			// decimal.Parse uses the current culture, so the decimal separator read depends on the
-			// thread culture.
-			return decimal.Parse(propertyValue.Value);
+			// The value is written with the invariant culture, so it is read with a dot as the
+			// decimal separator whatever the thread culture.
+			return decimal.Parse(propertyValue.Value, CultureInfo.InvariantCulture);
 		}
 
 		/// <summary>

@@ -483,16 +483,23 @@ namespace Autodesk.WipDm.Client
 
             try
             {
-                // After this call, request.Query.StartNodeUrns holds only the last chunk.
                 var tasks = request.Query.StartNodeUrns.Chunk(systemData.MaxObjectLimit)
                     .Select(urnsChunk =>
                     {
-                        // Query is the caller's object and is shared by every chunk, so
-                        // StartNodeUrns is reassigned on that same instance each time.
+                        // Each chunk gets its own copy of the caller's query, so the caller's
+                        // StartNodeUrns stay as they were.
                         var query = new QueryRelationshipsRequest
                         {
                             Impersonation = request.Impersonation,
-                            Query = request.Query,
+                            Query = new RelationshipQuery
+                            {
+                                Algorithm = request.Query.Algorithm,
+                                Direction = request.Query.Direction,
+                                HistoricalTime = request.Query.HistoricalTime,
+                                Recursion = request.Query.Recursion,
+                                RelationshipTypes = request.Query.RelationshipTypes,
+                                EntityTypes = request.Query.EntityTypes
+                            },
                             RequestId = request.RequestId
                         };
                         

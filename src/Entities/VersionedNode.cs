@@ -10,7 +10,7 @@ namespace Autodesk.WipDm.Client.Entities
         /// <summary>
         /// Version number of the file      
         /// </summary>
-        [JsonProperty("versionNumber", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty("versionNumber", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
         public int? VersionNumber { get; set; }
     }
 }

@@ -12,7 +12,7 @@ namespace Autodesk.WipDm.Client.Logging
         public static ISelectMethod BuildRequest(this IExtendableFluentRestClient client, LogId logId)
         {
             Check.IsNotNull(client, nameof(client));
-            return client.BuildRequest(logId.ToString());
+            return client.BuildRequest(EventIdEnum<LogId>.GetName(logId));
         }
 
         public static ISelectMethod BuildRequest(this IExtendableFluentRestClient client, Microsoft.Extensions.Logging.ILogger logger, LogId logId, string logMessageTemplate, params object[] logArgs)

@@ -55,12 +55,11 @@ namespace Autodesk.WipDm.Client.Tests
             {
                 Relationships = urns.Select(urn => new Relationship { FromUrn = file, ToUrn = urn, Type = RelationshipType.Auxiliary }).ToList()
             });
-            var found = await Paging.QueryRelationships(new QueryRelationshipsRequest
-            {
-                Query = new RelationshipQuery { StartNodeUrns = new HashSet<string>(urns), Direction = RelationshipQueryDirection.Parents }
-            });
+            var query = new RelationshipQuery { StartNodeUrns = new HashSet<string>(urns), Direction = RelationshipQueryDirection.Parents };
+            var found = await Paging.QueryRelationships(new QueryRelationshipsRequest { Query = query });
 
             Assert.Equal(urns, found.Relationships.Select(r => r.ToUrn));
+            Assert.Equal(urns, query.StartNodeUrns);
             Assert.Equal(Enumerable.Repeat(file, 3), found.SortedUrns);
         }
 

@@ -4,6 +4,7 @@ using System.Net;
 using System.Threading.Tasks;
 using Autodesk.WipDm.Client.Entities;
 using Microsoft.Extensions.DependencyInjection;
+using Newtonsoft.Json;
 using Xunit;
 
 namespace Autodesk.WipDm.Client.Tests
@@ -43,6 +44,10 @@ namespace Autodesk.WipDm.Client.Tests
             });
             var read = (await Client.GetVersionedFile(new GetVersionedFileRequest { Urn = second.VersionedFile.Urn })).Body;
             Assert.Equal(("image/vnd.dwg", "deck.dwg", first.Lineage.Urn), (read.VersionedFile.MimeType, read.VersionedFile.Name, read.Lineage.Urn));
+            var copy = JsonConvert.DeserializeObject<VersionedFile>(JsonConvert.SerializeObject(read.VersionedFile));
+            Assert.Equal((read.VersionedFile.Urn, "image/vnd.dwg"), (copy.Urn, copy.MimeType));
+            var bare = JsonConvert.DeserializeObject<VersionedFile>("{\"name\":\"deck.dwg\"}");
+            Assert.Equal((StorageType.OSS, (int?)null), (bare.StorageType, bare.VersionNumber));
             Assert.StartsWith("deck.dwg, version 2", (await Client.GetDesignDescription(new GetDesignDescriptionRequest { Urn = second.VersionedFile.Urn })).Body);
 
             await Client.DeleteVersionedFiles(new DeleteVersionedFilesRequest { VersionedFileUrns = new HashSet<string> { second.VersionedFile.Urn } });

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Autodesk.WipDm.Client.Entities;
 using Xunit;
 
@@ -21,6 +22,23 @@ namespace Autodesk.WipDm.Client.Tests
             Assert.Equal(2.50m, folder.GetProperty("ratio").Value.AsDecimal());
             Assert.True(folder.GetProperty("done").Value.AsBool());
             Assert.False(folder.GetProperty("missing").HasValue);
+        }
+
+        [Fact]
+        public void Numbers_read_back_alike_whatever_the_thread_culture()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                Assert.Equal(2.50m, 2.50m.ToPropertyValue().AsDecimal());
+                CultureInfo.CurrentCulture = new CultureInfo("ar-SA");
+                Assert.Equal(-42, (-42).ToPropertyValue().AsInt());
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]
