@@ -46,13 +46,12 @@ namespace Autodesk.WipDm.Client
             {
                 // Each page request carries the original Impersonation and RequestId, so every
                 // page is fetched under the same identity and correlation id.
-                var nextPage = await wipDmClient.GetFolderContentsPage(new GetNextPageRequest
+                response = await wipDmClient.GetFolderContentsPage(new GetNextPageRequest
                 {
                     Impersonation = request.Impersonation,
                     PageUrl = response.Body.Page.NextUrl,
                     RequestId = request.RequestId
                 }, ctx).ConfigureAwait(false);
-                response = nextPage;
 
                 folders.AddRange(response.Body.Folders);
                 staticFiles.AddRange(response.Body.StaticFiles);
@@ -220,13 +219,12 @@ namespace Autodesk.WipDm.Client
             // Versions keep the server's order across pages, and nothing is sorted here.
             while (response.Body.Page?.NextUrl != null)
             {
-                var nextPage = await wipDmClient.GetLineageVersionsPage(new GetNextPageRequest
+                response = await wipDmClient.GetLineageVersionsPage(new GetNextPageRequest
                 {
                     Impersonation = request.Impersonation,
                     PageUrl = response.Body.Page.NextUrl,
                     RequestId = request.RequestId
                 }, ctx).ConfigureAwait(false);
-                response = nextPage;
 
                 versions.AddRange(response.Body.Versions);
             }
@@ -312,13 +310,12 @@ namespace Autodesk.WipDm.Client
                         return (VersionedFile)null;
                     }
 
-                    var nextPage = await wipDmClient.GetLineageVersionsPage(new GetNextPageRequest
+                    response = await wipDmClient.GetLineageVersionsPage(new GetNextPageRequest
                     {
                         Impersonation = request.Impersonation,
                         PageUrl = response.Body.Page.NextUrl,
                         RequestId = request.RequestId
                     }, ctx).ConfigureAwait(false);
-                    response = nextPage;
                 }
 
             }
@@ -645,20 +642,20 @@ namespace Autodesk.WipDm.Client
                 var responses = await Task.WhenAll(tasks).ConfigureAwait(false);
 
                 var staticFiles = new List<StaticFile>();
-                var versonedFiles = new List<VersionAndLineage>();
+                var versionedFiles = new List<VersionAndLineage>();
                 var errors = new List<PartialError>();
 
                 foreach (var response in responses)
                 {
                     staticFiles.AddRange(response.Body.StaticFiles);
-                    versonedFiles.AddRange(response.Body.VersionedFiles);
+                    versionedFiles.AddRange(response.Body.VersionedFiles);
                     if (response.Body.Errors != null) errors.AddRange(response.Body.Errors);
                 }
 
                 return new MoveObjectsResponse
                 {
                     StaticFiles = staticFiles,
-                    VersionedFiles = versonedFiles,
+                    VersionedFiles = versionedFiles,
                     Errors = errors
                 };
             }
