@@ -34,7 +34,7 @@ namespace Autodesk.WipDm.Client.Logging
 
             var newInvoke = invoke;
 
-            // 2.2 Impersonation.
+            // Impersonation.
             if (baseRequest.Impersonation != null)
             {
                 // The user name is sent Base64-encoded UTF-8, so names with non-ASCII characters
@@ -42,17 +42,17 @@ namespace Autodesk.WipDm.Client.Logging
                 newInvoke = newInvoke
                     .WithHeader(Constants.UserIdHeader, baseRequest.Impersonation.UserId)
                     .WithHeader(Constants.ServiceIdHeader, baseRequest.Impersonation.ServiceId)
-                    .WithHeader(Constants.UserNameHeader, (baseRequest.Impersonation.UserName != null) ? System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(baseRequest.Impersonation.UserName)) : (string)null)
+                    .WithHeader(Constants.UserNameHeader, (baseRequest.Impersonation.UserName != null) ? System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(baseRequest.Impersonation.UserName)) : null)
                     .WithHeader(Constants.ImpersonatePrivilegesHeader, baseRequest.Impersonation.UseUserPrivileges);
             }
 
-            // 2.6 Request ID.
+            // Request ID.
             if (baseRequest.RequestId != null)
             {
                 newInvoke = newInvoke.WithHeader(Constants.RequestIdHeader, baseRequest.RequestId);
             }
 
-            // 2.5 Properties.
+            // Properties.
             if (baseRequest.Properties.Any())
             {
                 newInvoke = newInvoke.WithProperties(baseRequest.Properties);
