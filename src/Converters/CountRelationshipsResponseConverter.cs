@@ -20,10 +20,10 @@ namespace Autodesk.WipDm.Client.Converters
         /// </summary>
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
-            var x = new Entities.CountRelationshipsResponse();
-            foreach(var t in JObject.Load(reader))
-                x.RelationshipCounts.Add(new Entities.RelationshipCount() {Urn = t.Key, Count = t.Value.Value<int>()});
-            return x;
+            var response = new Entities.CountRelationshipsResponse();
+            foreach(var urnCount in JObject.Load(reader))
+                response.RelationshipCounts.Add(new Entities.RelationshipCount() {Urn = urnCount.Key, Count = urnCount.Value.Value<int>()});
+            return response;
         }
 
         /// <summary>
